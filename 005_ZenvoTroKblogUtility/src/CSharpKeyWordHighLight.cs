@@ -1,0 +1,27 @@
+using System;
+
+namespace ZenvoTro.Kblog.Utility
+{
+    public class CSharpKeyWordHighLight
+    {
+        public CSharpKeyWordHighLight()
+        {
+        }
+
+        /// <summary>
+        /// 实现对C#源码的高亮显示
+        /// </summary>
+        /// <param name="csharp">此参数一定要是从页面转换成endcode编码格式的代码</param>
+        public string CSharpColor(string csharp)
+        {
+            string[] keyWood ={"using","public","class","string","return","new","namespace","static","int","if"};
+            string[] divColor = {"green","blue","red","blue","blue","green","green","blue","red","blue"};
+            for (int index = 0; index < keyWood.Length; index++)
+            {
+                csharp = csharp.Replace(keyWood[index], "<font color='" + divColor[index] + "'>" + keyWood[index] + "</font>");
+            }
+
+            return csharp;
+        }
+    }
+}
