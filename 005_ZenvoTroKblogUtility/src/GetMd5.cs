@@ -20,7 +20,7 @@ namespace ZenvoTro.Kblog.Utility
             byte[] hashedDataBytes = md5.ComputeHash(bytePwd);//对字节数组加密
             md5.Clear();//清除缓冲
             string strHashedPwd = "";
-            for (int i = 0; i < hashedDataBytes.Length - 1; i++)
+            for (int i = 0; i < hashedDataBytes.Length; i++)
                 //遍历字节数组
             {
                 strHashedPwd += hashedDataBytes[i].ToString("x").PadLeft(2, '0');

@@ -5,7 +5,7 @@ using ZenvoTro.Kblog.BLL;
 
 namespace ZenvoTro.Kblog.Web.Handler
 {
-    public class LoginSystem : IHttpHandler
+    public class LoginSystem : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
 
         public void ProcessRequest(HttpContext context)
@@ -19,8 +19,10 @@ namespace ZenvoTro.Kblog.Web.Handler
                 var loginPwd = context.Request.Form["LoginPwd"].ToString();
 
                 var bll = new LoginManager();
-                if (bll.GetLoginInfoByLoginPass(loginName.Trim(), md5.MD5(loginPwd.Trim())) != null)
+                var login = bll.GetLoginInfoByLoginPass(loginName.Trim(), md5.MD5(loginPwd.Trim()));
+                if (login != null)
                 { 
+                    context.Session["LoginState"] = login;
                     context.Response.Write("{\"state\":true}");
                 }
                 else

@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using ZenvoTro.Kblog.BLL;
 
 namespace ZenvoTro.Kblog.Web.Admin.Services.GetMenu
 {
@@ -9,7 +10,7 @@ namespace ZenvoTro.Kblog.Web.Admin.Services.GetMenu
         {
             var tokey = context.Request.Form["tokey"].ToString();
 
-            context.Response.Write("{\"server\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\"}");
+            context.Response.Write(new LoginManager().GetMenuJSON(tokey));
             context.Response.End();
             
         }

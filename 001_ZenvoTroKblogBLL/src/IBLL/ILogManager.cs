@@ -1,0 +1,7 @@
+namespace ZenvoTro.Kblog.IBLL
+{
+    public interface ILogManager
+    {
+        int SetLoginIP(string ip, string describe);
+    }
+}

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="GetServerTime.ashx.cs" Class="ZenvoTro.Kblog.Web.Handler.GetServerTime" %>
