@@ -17,6 +17,8 @@ using Microsoft.Data.Sqlite;
 class Program
 {
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+    static readonly DateTime Epoch = new DateTime(1900, 1, 1); // TDS DATETIME counts days from here
+    const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff"; // GETDATE() and DATETIME parameters alike, so they compare as text
     static string database;
 
     static void Main(string[] args)
@@ -44,7 +46,7 @@ class Program
     {
         var sql = new SqliteConnection(database);
         sql.Open();
-        sql.CreateFunction("GETDATE", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+        sql.CreateFunction("GETDATE", () => DateTime.Now.ToString(DateFormat));
         return sql;
     }
 
@@ -149,9 +151,9 @@ class Program
                 int n = m[p + 1];
                 p += 2;
                 if (n == 8 && type == 0x6F)
-                    value = new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(m, p))
+                    value = Epoch.AddDays(BitConverter.ToInt32(m, p))
                         .AddMilliseconds(Math.Round(BitConverter.ToUInt32(m, p + 4) / 0.3))
-                        .ToString("yyyy-MM-dd HH:mm:ss.fff");
+                        .ToString(DateFormat);
                 else if (n > 0)
                     value = n == 8 ? BitConverter.ToInt64(m, p) : n == 4 ? BitConverter.ToInt32(m, p) : n == 2 ? BitConverter.ToInt16(m, p) : m[p];
                 p += n;
@@ -207,7 +209,7 @@ class Program
                         {
                             var d = Convert.ToDateTime(v, CultureInfo.InvariantCulture);
                             r.Write((byte)8);
-                            r.Write((d.Date - new DateTime(1900, 1, 1)).Days);
+                            r.Write((d.Date - Epoch).Days);
                             r.Write((uint)Math.Round(d.TimeOfDay.TotalMilliseconds * 0.3));
                         }
                         else
