@@ -10,10 +10,12 @@ run=$PWD/.run
 mkdir -p "$run"
 dotnet build tests --nologo -v q
 dotnet build stubs/SqlServerStandIn --nologo -v q
-if [ "${1:-}" = test ]; then rm -f "$run/Kblog.db"; fi
+apps=/:$web
+# The tests also reach the site as the virtual directory /vdir.
+if [ "${1:-}" = test ]; then rm -f "$run/Kblog.db"; apps=$apps,/vdir:$web; fi
 trap 'kill $(jobs -p) 2>/dev/null || true' EXIT
 dotnet stubs/SqlServerStandIn/bin/Debug/net10.0/SqlServerStandIn.dll 1433 "$run/Kblog.db" "$web/App_Data/Kblog.sql" &
-fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 /applications="$apps" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &
 cat > "$run/nginx.conf" <<CONF
 daemon off;
 pid $run/nginx.pid;

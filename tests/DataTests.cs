@@ -28,7 +28,9 @@ namespace ZenvoTro.Kblog.Tests
             Assert.Equal("10.0.0.1", Assert.Single(bll.GetAllLimitIP()).IP);
             Assert.Equal(2, bll.LimitLoginCount());
             var ds = new DataSet();
-            bll.LimitLoginList().Fill(ds);
+            var sda = bll.LimitLoginList();
+            Assert.Equal(ConnectionState.Closed, sda.SelectCommand.Connection.State);
+            sda.Fill(ds);
             Assert.Equal(2, ds.Tables[0].Rows.Count);
             Sql("delete from K_LimitIP");
         }

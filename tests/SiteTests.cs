@@ -67,6 +67,7 @@ namespace ZenvoTro.Kblog.Tests
             var before = await http.GetAsync("Admin/Default.aspx");
             Assert.Equal(HttpStatusCode.Found, before.StatusCode);
             Assert.EndsWith("/Admin/Login.aspx", before.Headers.Location.ToString());
+            Assert.Equal(HttpStatusCode.OK, (await http.GetAsync("vdir/Admin/Login.aspx")).StatusCode);
             string login = await http.GetStringAsync("Admin/Login.aspx");
             Assert.Contains("name=\"LoginName\"", login);
             Assert.Contains("name=\"LoginPwd\"", login);

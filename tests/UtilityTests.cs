@@ -61,6 +61,8 @@ namespace ZenvoTro.Kblog.Tests
             Assert.Equal("{\"total\":40," + rows + "}", new EasyUITools().TotalJson(40, ds));
             ds.Tables[0].Rows.Clear();
             Assert.Equal("{\"total\":0,\"rows\":[]}", new EasyUITools().Dataset2Json(ds));
+            ds.Tables[0].Rows.Add("5", "Say \"hi\"\\\n", "0");
+            Assert.Equal("{\"total\":1,\"rows\":[{\"ID\":\"5\",\"Text\":\"Say \\\"hi\\\"\\\\\\n\",\"ParentID\":\"0\"}]}", new EasyUITools().Dataset2Json(ds));
         }
     }
 }

@@ -26,16 +26,16 @@ namespace ZenvoTro.Kblog.Module
             if (Path.GetExtension(app.Context.Request.CurrentExecutionFilePath).Equals(".aspx", StringComparison.OrdinalIgnoreCase) // 是aspx
                 && app.Context.Request.CurrentExecutionFilePath.IndexOf("/Admin/", StringComparison.OrdinalIgnoreCase) != -1)
             {
-                if (app.Context.Request.CurrentExecutionFilePath.Equals("/Admin/Login.aspx", StringComparison.OrdinalIgnoreCase))
+                if (app.Context.Request.AppRelativeCurrentExecutionFilePath.Equals("~/Admin/Login.aspx", StringComparison.OrdinalIgnoreCase))
                 {// 设置返回url
-                    app.Context.Session["ReturnUrl"] = "Default.aspx";
+                    app.Context.Session["ReturnUrl"] = app.Context.Session["ReturnUrl"] ?? "Default.aspx";
                 }
                 else
                 {
                     if (app.Context.Session["LoginState"] == null)
                     {// 判断是否是后台管理页面，是则需要判断是否登陆
                         app.Context.Session["ReturnUrl"] = app.Context.Request.CurrentExecutionFilePath;
-                        app.Context.Response.Redirect("Login.aspx");
+                        app.Context.Response.Redirect("~/Admin/Login.aspx");
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace ZenvoTro.Kblog.Utility
 {
@@ -18,7 +19,7 @@ namespace ZenvoTro.Kblog.Utility
             string[] divColor = {"green","blue","red","blue","blue","green","green","blue","red","blue"};
             for (int index = 0; index < keyWood.Length; index++)
             {
-                csharp = csharp.Replace(keyWood[index], "<font color='" + divColor[index] + "'>" + keyWood[index] + "</font>");
+                csharp = Regex.Replace(csharp, "\\b" + keyWood[index] + "\\b", "<font color='" + divColor[index] + "'>" + keyWood[index] + "</font>");
             }
 
             return csharp;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
+using System.Web;
 
 namespace ZenvoTro.Kblog.Utility
 {
@@ -34,7 +35,7 @@ namespace ZenvoTro.Kblog.Utility
                 {
                     foreach (DataRow r in rows)
                     {
-                        sb.Append("{\"id\":\""+ r[idCol]+"\",\"text\":\""+r[txtCol]+"\",\"state\":\"open\"");
+                        sb.Append("{\"id\":\""+ HttpUtility.JavaScriptStringEncode(r[idCol].ToString())+"\",\"text\":\""+HttpUtility.JavaScriptStringEncode(r[txtCol].ToString())+"\",\"state\":\"open\"");
                         //如果该节点下还有数据
                         if (tabel.Select(string.Format("{0}='{1}'", rela, r[idCol])).Length > 0)
                         {
@@ -72,7 +73,7 @@ namespace ZenvoTro.Kblog.Utility
                     jsonBuilder.Append("\"");
                     jsonBuilder.Append(dt.Columns[j].ColumnName);
                     jsonBuilder.Append("\":\"");
-                    jsonBuilder.Append(dt.Rows[i][j].ToString());
+                    jsonBuilder.Append(HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()));
                     jsonBuilder.Append("\",");
                 }
                 jsonBuilder.Remove(jsonBuilder.Length - 1, 1);
@@ -97,9 +98,9 @@ namespace ZenvoTro.Kblog.Utility
                 json.Append("{\"");
                 json.Append("total");
                 json.Append("\":");
-                json.Append(ds.Tables[0].Rows.Count);
+                json.Append(dt.Rows.Count);
                 json.Append(",");
-                json.Append(DataTable2Json(ds.Tables[0]));
+                json.Append(DataTable2Json(dt));
                 json.Append("}");
             }
             return json.ToString();
@@ -120,7 +121,7 @@ namespace ZenvoTro.Kblog.Utility
                 json.Append("\":");
                 json.Append(totalCount);
                 json.Append(",");
-                json.Append(DataTable2Json(ds.Tables[0]));
+                json.Append(DataTable2Json(dt));
                 json.Append("}");
             }
             return json.ToString();

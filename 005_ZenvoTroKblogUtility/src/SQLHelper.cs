@@ -196,6 +196,7 @@ namespace ZenvoTro.Kblog.Utility
             SqlCommand Cmd = new SqlCommand();
             SqlConnection Conn = new SqlConnection(SQLServer2k8);
             PrepareCommand(SqlStr, Conn, Cmd, CommandType.Text, null);
+            Conn.Close();
             SqlDataAdapter sda = new SqlDataAdapter(Cmd);
             return sda;
         }
