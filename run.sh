@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
 # Builds the site and starts it: the SQL Server stand-in (stubs/SqlServerStandIn) on 127.0.0.1:1433,
-# fastcgi-mono-server4 on the web root (006_ZenvoTroKblogWeb/src) and nginx on 127.0.0.1:8080.
+# fastcgi-mono-server4 on the web root (ZenvoTro.Kblog.Web) and nginx on 127.0.0.1:8080.
 #   bash run.sh        serve until Ctrl+C (database: .run/Kblog.db)
 #   bash run.sh test   start on a fresh database, run the tests, stop
 set -euo pipefail
 cd "$(dirname "$0")"
-web=$PWD/006_ZenvoTroKblogWeb/src
+web=$PWD/ZenvoTro.Kblog.Web
 run=$PWD/.run
 mkdir -p "$run"
 dotnet build tests --nologo -v q
