@@ -21,10 +21,10 @@ namespace ZenvoTro.Kblog.Module
             context.BeginRequest += new EventHandler(context_BeginRequest);
         }
 
-        void context_BeginRequest(object app, EventArgs e)
+        void context_BeginRequest(object sender, EventArgs e)
         {
-            HttpApplication app1 = (HttpApplication)app;
-            HttpContext context = app1.Context;
+            HttpApplication app = (HttpApplication)sender;
+            HttpContext context = app.Context;
 
             K_LimitIP limitIPModel = new K_LimitIP();
             LimitIPManager limitIPManager = new LimitIPManager();

@@ -15,11 +15,11 @@ namespace ZenvoTro.Kblog.Utility
         /// <param name="csharp">此参数一定要是从页面转换成endcode编码格式的代码</param>
         public string CSharpColor(string csharp)
         {
-            string[] keyWood ={"using","public","class","string","return","new","namespace","static","int","if"};
-            string[] divColor = {"green","blue","red","blue","blue","green","green","blue","red","blue"};
-            for (int index = 0; index < keyWood.Length; index++)
+            string[] keyWord ={"using","public","class","string","return","new","namespace","static","int","if"};
+            string[] keyWordColor = {"green","blue","red","blue","blue","green","green","blue","red","blue"};
+            for (int index = 0; index < keyWord.Length; index++)
             {
-                csharp = Regex.Replace(csharp, "\\b" + keyWood[index] + "\\b", "<font color='" + divColor[index] + "'>" + keyWood[index] + "</font>");
+                csharp = Regex.Replace(csharp, "\\b" + keyWord[index] + "\\b", "<font color='" + keyWordColor[index] + "'>" + keyWord[index] + "</font>");
             }
 
             return csharp;

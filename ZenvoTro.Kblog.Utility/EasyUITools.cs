@@ -17,30 +17,30 @@ namespace ZenvoTro.Kblog.Utility
         /// <summary>
         /// 根据表实体类自动返回JSON格式的Tree
         /// </summary>
-        /// <param name="tabel">表实体</param>
+        /// <param name="table">表实体</param>
         /// <param name="idCol">ID字段名</param>
         /// <param name="txtCol">显示字段名</param>
         /// <param name="rela">关系字段名</param>
         /// <param name="pId">迭代数据ID</param>
-        public string GetTreeJsonByTable(DataTable tabel, string idCol, string txtCol, string rela, object pId)
+        public string GetTreeJsonByTable(DataTable table, string idCol, string txtCol, string rela, object pId)
         {
             result.Append(sb.ToString()); sb.Length = 0;
 
-            if (tabel.Rows.Count > 0)
+            if (table.Rows.Count > 0)
             {
                 sb.Append("[");
                 string condition = string.Format("{0}='{1}'", rela, pId);
-                DataRow[] rows = tabel.Select(condition);
+                DataRow[] rows = table.Select(condition);
                 if (rows.Length > 0)
                 {
                     foreach (DataRow r in rows)
                     {
                         sb.Append("{\"id\":\""+ HttpUtility.JavaScriptStringEncode(r[idCol].ToString())+"\",\"text\":\""+HttpUtility.JavaScriptStringEncode(r[txtCol].ToString())+"\",\"state\":\"open\"");
                         //如果该节点下还有数据
-                        if (tabel.Select(string.Format("{0}='{1}'", rela, r[idCol])).Length > 0)
+                        if (table.Select(string.Format("{0}='{1}'", rela, r[idCol])).Length > 0)
                         {
                             sb.Append(",\"children\":");
-                            GetTreeJsonByTable(tabel, idCol, txtCol, rela, r[idCol]);
+                            GetTreeJsonByTable(table, idCol, txtCol, rela, r[idCol]);
                             result.Append(sb.ToString()); sb.Length = 0;
                         }
                         result.Append(sb.ToString()); sb.Length = 0;
