@@ -11,8 +11,6 @@ namespace ZenvoTro.Kblog.DAL
 {
     public class LimitIPService : ILimitIPService
     {
-        K_LimitIP limitip = new K_LimitIP();
-
         public LimitIPService() { }
 
         public List<K_LimitIP> GetAllLimitIP()
@@ -48,9 +46,7 @@ namespace ZenvoTro.Kblog.DAL
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("select count(*) from K_LimitIP");
-            Object o = (object)SQLHelper.ExecuteNonScalar(sb.ToString());
-            int count = (int)o;
-            return count;
+            return (int)SQLHelper.ExecuteNonScalar(sb.ToString());
         }
 
         public SqlDataAdapter LimitLoginList()

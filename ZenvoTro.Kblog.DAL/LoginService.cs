@@ -15,7 +15,6 @@ namespace ZenvoTro.Kblog.DAL
         public K_Login GetLoginInfoByLoginPass(string login, string password)
         {
             K_Login l = null;
-            DataTable dt = new DataTable();
             SqlParameter[] param ={
                                       new SqlParameter("@login",SqlDbType.NVarChar,16),
                                       new SqlParameter("@password",SqlDbType.NVarChar,50)
@@ -23,7 +22,7 @@ namespace ZenvoTro.Kblog.DAL
             param[0].Value = login.Trim();
             param[1].Value = password.Trim();
             string sqlselect = "select * from K_Login Where LoginName=@login and LoginPass=@password";
-            dt = SQLHelper.ExecuteNonDataTable(sqlselect, System.Data.CommandType.Text, param);
+            DataTable dt = SQLHelper.ExecuteNonDataTable(sqlselect, System.Data.CommandType.Text, param);
             if (dt.Rows.Count > 0)
             {
                 l = new K_Login();
@@ -50,8 +49,7 @@ namespace ZenvoTro.Kblog.DAL
         public string GetMenuJSON(string tokey)
         {
             EasyUITools t = new EasyUITools();
-            DataSet ds = new DataSet();
-            ds = SQLHelper.ExecuteNonDataSet("select * from K_Menu");
+            DataSet ds = SQLHelper.ExecuteNonDataSet("select * from K_Menu");
             return t.Dataset2Json(ds);
         }
     }

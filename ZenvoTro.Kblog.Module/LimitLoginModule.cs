@@ -26,7 +26,6 @@ namespace ZenvoTro.Kblog.Module
             HttpApplication app = (HttpApplication)sender;
             HttpContext context = app.Context;
 
-            K_LimitIP limitIPModel = new K_LimitIP();
             LimitIPManager limitIPManager = new LimitIPManager();
             List<K_LimitIP> limitIP = limitIPManager.GetAllLimitIP();
             if (limitIP != null)

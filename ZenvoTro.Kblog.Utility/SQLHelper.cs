@@ -7,7 +7,7 @@ namespace ZenvoTro.Kblog.Utility
 {
     public abstract class SQLHelper
     {
-        private readonly static string SQLServer2k8 = ConfigurationManager.ConnectionStrings["ConnectSQL"].ConnectionString.ToString();
+        private readonly static string SQLServer2k8 = ConfigurationManager.ConnectionStrings["ConnectSQL"].ConnectionString;
 
         /// <summary>
         /// 执行带参数的SQL语句
